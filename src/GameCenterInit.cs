@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class GameCenterInit : MonoBehaviour
+{
+    /// <summary>
+    /// Awake is empty, so this component does nothing when attached.
+    /// </summary>
+    void Awake()
+    {
+    }
+}

@@ -1,0 +1,142 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Collider list built here is handed to EnableMeshCollider, so that component must be on the same
+/// object.
+/// </summary>
+[RequireComponent(typeof(EnableMeshCollider))]
+public class Init : MonoBehaviour
+{
+    public float timeDelay = 1f;
+    public GameObject[] prefabs;
+    public Transform[] currentPrefab;
+    public List<Transform> currentList;
+    private int i;
+    private int j;
+    private float timer;
+    public Text txt;
+    public Image fill;
+    public GameObject loadingScreen;
+    private GameObject parent;
+    private List<MeshCollider> meshCollider;
+    private EnableMeshCollider enableMesh;
+    private Canvas canvas;
+    private GameObject instLoading;
+
+    public void Start()
+    {
+        // Reset in case a previous scene left the game paused; the step timers use unscaled time
+        // anyway.
+        Time.timeScale = 1f;
+        this.canvas = Object.FindObjectOfType<Canvas>();
+        this.instLoading = Object.Instantiate<GameObject>(this.loadingScreen, this.canvas.transform);
+        Rect rect = this.canvas.GetComponent<RectTransform>().rect;
+        this.instLoading.transform.localPosition = Vector3.zero;
+        foreach (Component component in this.instLoading.GetComponentsInChildren<Image>())
+        {
+            if (((Image)component).type == Image.Type.Filled)
+            {
+                this.fill = (Image)component;
+                break;
+            }
+        }
+        this.txt = this.instLoading.GetComponentInChildren<Text>();
+        this.enableMesh = this.GetComponent<EnableMeshCollider>();
+        this.meshCollider = new List<MeshCollider>();
+        // First step waits three delays, e.g. 3 seconds with the default 1, so the loading screen
+        // shows before building starts.
+        this.timer = this.timeDelay * 3f;
+        this.parent = null;
+        // Reuses an existing scene object named like the prefab as the parent, otherwise creates
+        // an empty one.
+        this.parent = GameObject.Find(((Object)this.prefabs[this.i]).name);
+        if ((Object)this.parent == (Object)null)
+            this.parent = new GameObject(((Object)this.prefabs[this.i]).name);
+        // Iterating a Transform yields only direct children.
+        foreach (Transform transform in this.prefabs[this.i].transform)
+            this.currentList.Add(transform);
+        this.parent.transform.position = this.prefabs[this.i].transform.position;
+        this.parent.transform.rotation = this.prefabs[this.i].transform.rotation;
+        this.parent.transform.localScale = this.prefabs[this.i].transform.localScale;
+        // currentList is never cleared, so each later array also holds earlier prefabs' children;
+        // the parent check in Update skips those.
+        this.currentPrefab = this.currentList.ToArray();
+    }
+
+    public void EnableMeshCollider(int i)
+    {
+        this.meshCollider[i].enabled = true;
+    }
+
+    private void Update()
+    {
+        this.timer -= Time.unscaledDeltaTime;
+        // At most one child is copied per delay; skipped entries advance j without resetting the
+        // timer, so they cost one frame each.
+        if ((double)this.timer < 0.0)
+        {
+            if (this.i < this.prefabs.Length)
+            {
+                if (this.j < this.currentPrefab.Length)
+                {
+                    // Only children of the prefab being processed are copied.
+                    if ((Object)(this.currentPrefab[this.j]).transform.parent == (Object)this.prefabs[this.i].transform)
+                    {
+                        GameObject gameObject = Object.Instantiate<GameObject>((this.currentPrefab[this.j]).gameObject);
+                        gameObject.transform.parent = this.parent.transform;
+                        gameObject.transform.localPosition = (this.currentPrefab[this.j]).transform.localPosition;
+                        gameObject.transform.localRotation = (this.currentPrefab[this.j]).transform.localRotation;
+                        gameObject.transform.localScale = (this.currentPrefab[this.j]).transform.localScale;
+                        this.timer = this.timeDelay;
+                        foreach (Component component in gameObject.GetComponentsInChildren<MeshCollider>())
+                        {
+                            // Only colliders that start disabled are collected, to be switched on
+                            // later one at a time.
+                            if (!((Collider)component).enabled)
+                                this.meshCollider.Add((MeshCollider)component);
+                        }
+                    }
+                    ++this.j;
+                }
+                else
+                {
+                    this.j = 0;
+                    ++this.i;
+                    // After the last prefab: hide the loading screen, pass the colliders on, start
+                    // the level, and remove this component.
+                    if (this.i >= this.prefabs.Length)
+                    {
+                        this.instLoading.SetActive(false);
+                        this.enableMesh.meshCollider = this.meshCollider;
+                        InstanceManager.Instance.StartOut();
+                        Object.Destroy(( Object)this);
+                    }
+                    else
+                    {
+                        this.parent = null;
+                        this.parent = GameObject.Find(((Object)this.prefabs[this.i]).name);
+                        foreach (Transform transform in this.prefabs[this.i].transform)
+                            this.currentList.Add(transform);
+                        if ((Object)this.parent == (Object)null)
+                            this.parent = new GameObject(((Object)this.prefabs[this.i]).name);
+                        this.parent.transform.position = this.prefabs[this.i].transform.position;
+                        this.parent.transform.rotation = this.prefabs[this.i].transform.rotation;
+                        this.parent.transform.localScale = this.prefabs[this.i].transform.localScale;
+                        this.currentPrefab = this.currentList.ToArray();
+                    }
+                }
+            }
+            else
+            {
+                this.instLoading.SetActive(false);
+                this.enableMesh.meshCollider = this.meshCollider;
+                InstanceManager.Instance.StartOut();
+                Object.Destroy(( Object)this);
+            }
+        }
+        // Progress counts finished prefabs, e.g. 2 of 4 gives 0.5.
+        this.fill.fillAmount = (float)this.i / (float)this.prefabs.Length;
+    }
+}
