@@ -1,14 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// Selects which value GetReward reads from a RewardInfo.
-/// </summary>
-public enum RewardType
-{
-    Money, XP, Durability
-}
-
 public class InfoGroup : MonoBehaviour
 {
     static InfoGroup _instance;

@@ -188,7 +188,7 @@ public class InstanceManager : MonoBehaviour
 
     public void SetPath()
     {
-        Helper.SetLookAt(trainStart.path);
+        Helper.SetLookAt(trainStart.path, true);
     }
     
 

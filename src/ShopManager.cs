@@ -113,7 +113,7 @@ public class ShopManager : MonoBehaviour
     public static int currentItemIndex;
     public static int currentSelectItemIndex;
     GameObject parent;
-    public CameraMove mainCamera;
+    public ShopCamera mainCamera;
 
     public ShopItemStats[] loadStats;
     public ParametrsStats[] paramStats;
@@ -382,13 +382,6 @@ public class ShopManager : MonoBehaviour
     public void Load()
     {
         currentItemIndex = PlayerPrefs.GetInt("selectedItem", 0);
-        // This ownership check uses the sheet value, because the loop below reads PlayerPrefs only
-        // afterwards.
-        if (items[currentItemIndex].objStats.isOwn)
-        {
-            currentSelectItemIndex = currentItemIndex;
-        }
-        else currentSelectItemIndex = 0;
 
         if (parent == null)
         {
@@ -410,6 +403,12 @@ public class ShopManager : MonoBehaviour
             // The first train is always owned, whatever the stored value says.
             items[0].objStats.isOwn = true;
         }
+        // This ownership check uses the stored value, which the loop above has read.
+        if (items[currentItemIndex].objStats.isOwn)
+        {
+            currentSelectItemIndex = currentItemIndex;
+        }
+        else currentSelectItemIndex = 0;
         mainCamera.transform.position = trainLines[0].trainCamera.transform.position;
         mainCamera.transform.rotation = trainLines[0].trainCamera.transform.rotation;
     }
@@ -477,7 +476,7 @@ public class ShopManager : MonoBehaviour
         trains[i].gameObject.SetActive(true);
         trains[i].target = trainLines[i % trainLines.Count].target.transform;
 
-        mainCamera.InitMove(trainLines[i % trainLines.Count].trainCamera.transform);
+        mainCamera.SetPosition(trainLines[i % trainLines.Count].trainCamera.transform);
 
         // Each switch saves the selection and writes ownership to PlayerPrefs.
         Instance.Save();

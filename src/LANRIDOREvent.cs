@@ -1,0 +1,7 @@
+/// <summary>
+/// Events sent through LANRIDOREventManager.
+/// </summary>
+public enum LANRIDOREvent
+{
+    UPDATE_GUI,
+}

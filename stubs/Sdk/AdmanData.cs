@@ -1,0 +1,7 @@
+// Stand-in for the audio-ad SDK's AdmanData type (named by src/Adman/AdmanTypeSource.cs); nothing uses it.
+namespace Adman
+{
+    public class AdmanData
+    {
+    }
+}
