@@ -14,8 +14,8 @@ public static class GameScene
     public const int MainPoints = 421;
     public const float Step = 300f / 420f;
     public const float Radius = 4f * 420f / (2f * Mathf.PI * 300f / 360f);
-    public static readonly int[] StationPoints = { 80, 180, 280 };
-    public const int FirstSign = 20, SecondSign = 45, SemaforNearPoint = 105, SemaforPoint = 125;
+    public static readonly int[] StationPoints = { 100, 200, 300 };
+    public const int FirstSign = 20, SecondSign = 60, SemaforNearPoint = 130, SemaforPoint = 150;
 
     static readonly string[] rewards =
     {
@@ -214,8 +214,8 @@ public static class GameScene
         manager.speedDelay = 20;
         manager.brakeDelay = 5;
         manager.angleDelay = 1;
-        manager.normalSpeed = 5;
-        manager.normalBrake = 5;
+        manager.normalSpeed = 4;
+        manager.normalBrake = 4;
         manager.critSpeed = 8;
         manager.critBrake = 8;
         manager.normalAngle = 6;

@@ -49,7 +49,7 @@ public class TrainEngine : MonoBehaviour
     void Update()
     {
         // Nothing moves before InstanceManager or BotManager hands the engine its path.
-        if (path == null)
+        if (path.Length < 1)
         {
             return;
         }

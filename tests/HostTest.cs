@@ -76,7 +76,7 @@ public abstract class HostTest : IDisposable
     /// <summary>
     /// Drives with the sliders until the train is past the given point of the main path, or the frames run out.
     /// </summary>
-    protected void DriveTo(int point, float throttle = 1, int maxFrames = 3000)
+    protected void DriveTo(int point, float throttle = 1, int maxFrames = 6000)
     {
         Do("slider AccelerationSlider " + throttle);
         Do("slider BrakeSlider 0");

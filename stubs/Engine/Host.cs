@@ -9,8 +9,8 @@ using UnityEngine.SceneManagement;
 namespace UnityEngine
 {
     /// <summary>
-    /// What the example host and the tests drive the engine through. A frame (RunFrame): time, NextFrame actions, trigger
-    /// enters, Start, NavMeshAgent moves, Update, coroutines, the destroy queue, a requested scene load, PlayerPrefs saved.
+    /// What the example host and the tests drive the engine through. A frame (RunFrame): time, trigger enters, Start,
+    /// NextFrame actions, NavMeshAgent moves, Update, coroutines, the destroy queue, a requested scene load, PlayerPrefs saved.
     /// </summary>
     public static class EngineHost
     {
@@ -73,19 +73,6 @@ namespace UnityEngine
                 UnscaledDeltaTime = step;
                 DeltaTime = step * TimeScale;
                 ScaledTime += DeltaTime;
-                List<Action> actions = nextFrame;
-                nextFrame = new List<Action>();
-                foreach (Action action in actions)
-                {
-                    try
-                    {
-                        action();
-                    }
-                    catch (Exception e)
-                    {
-                        LogException(e);
-                    }
-                }
                 Triggers();
                 foreach (MonoBehaviour mb in behaviours.ToArray())
                 {
@@ -97,6 +84,19 @@ namespace UnityEngine
                         {
                             mb.StartCoroutine(routine);
                         }
+                    }
+                }
+                List<Action> actions = nextFrame;
+                nextFrame = new List<Action>();
+                foreach (Action action in actions)
+                {
+                    try
+                    {
+                        action();
+                    }
+                    catch (Exception e)
+                    {
+                        LogException(e);
                     }
                 }
                 foreach (Component c in components.ToArray())
