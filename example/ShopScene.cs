@@ -69,11 +69,12 @@ public static class ShopScene
         Kit.Set(shop, "cloudListNameGoods", "Goods");
         for (int i = 0; i < 6; i++)
         {
-            shop.parametrs.Add(ParamRow(menu.transform, i));
+            shop.parametrs.Add(Row<ShopParamItem>("Param", menu.transform, i));
         }
         for (int i = 0; i < 4; i++)
         {
-            shop.capacityTrain.Add(WagonRow(menu.transform, i));
+            shop.capacityTrain.Add(Row<ShopCapacityTrain>("Wagon", menu.transform, i));
+            shop.capacityTrain[i].disableColor = Color.grey;
         }
 
         Transform lines = Kit.Obj("TrainLines").transform;
@@ -104,36 +105,24 @@ public static class ShopScene
         }
     }
 
-    static ShopParamItem ParamRow(Transform parent, int index)
+    /// <summary>
+    /// A ShopParamItem or ShopCapacityTrain row: both hold the same Inspector fields.
+    /// </summary>
+    static T Row<T>(string prefix, Transform parent, int index) where T : MonoBehaviour
     {
-        ShopParamItem row = Kit.Add<ShopParamItem>("Param" + index, parent);
-        row.image = Kit.Picture("ParamIcon" + index, row.transform);
-        row.buyBtnImage = Kit.Picture("ParamBuy" + index, row.transform);
-        row.buyBtn = row.buyBtnImage.gameObject;
-        row.okBuy = Kit.Art("OkBuy");
-        row.notOkBuy = Kit.Art("NotOkBuy");
-        row.maxObj = Kit.Obj("ParamMax" + index, row.transform);
-        Kit.Label("ParamMaxText" + index, row.maxObj.transform, "MAX");
-        row.costText = Kit.Label("ParamCost" + index, row.buyBtn.transform);
-        row.nameText = Kit.Label("ParamName" + index, row.transform, "", "");
-        row.bar = Bar("ParamBar" + index, row.transform);
-        return row;
-    }
-
-    static ShopCapacityTrain WagonRow(Transform parent, int index)
-    {
-        ShopCapacityTrain row = Kit.Add<ShopCapacityTrain>("Wagon" + index, parent);
-        row.image = Kit.Picture("WagonIcon" + index, row.transform);
-        row.buyBtnImage = Kit.Picture("WagonBuy" + index, row.transform);
-        row.buyBtn = row.buyBtnImage.gameObject;
-        row.okBuy = Kit.Art("OkBuy");
-        row.notOkBuy = Kit.Art("NotOkBuy");
-        row.maxObj = Kit.Obj("WagonMax" + index, row.transform);
-        Kit.Label("WagonMaxText" + index, row.maxObj.transform, "MAX");
-        row.costText = Kit.Label("WagonCost" + index, row.buyBtn.transform);
-        row.nameText = Kit.Label("WagonName" + index, row.transform);
-        row.bar = Bar("WagonBar" + index, row.transform);
-        row.disableColor = Color.grey;
+        T row = Kit.Add<T>(prefix + index, parent);
+        Image buy = Kit.Picture(prefix + "Buy" + index, row.transform);
+        GameObject max = Kit.Obj(prefix + "Max" + index, row.transform);
+        Kit.Label(prefix + "MaxText" + index, max.transform, "MAX");
+        Kit.Set(row, "image", Kit.Picture(prefix + "Icon" + index, row.transform));
+        Kit.Set(row, "buyBtnImage", buy);
+        Kit.Set(row, "buyBtn", buy.gameObject);
+        Kit.Set(row, "okBuy", Kit.Art("OkBuy"));
+        Kit.Set(row, "notOkBuy", Kit.Art("NotOkBuy"));
+        Kit.Set(row, "maxObj", max);
+        Kit.Set(row, "costText", Kit.Label(prefix + "Cost" + index, buy.transform));
+        Kit.Set(row, "nameText", Kit.Label(prefix + "Name" + index, row.transform, "", typeof(T) == typeof(ShopParamItem) ? "" : null));
+        Kit.Set(row, "bar", Bar(prefix + "Bar" + index, row.transform));
         return row;
     }
 

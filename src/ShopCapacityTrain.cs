@@ -135,13 +135,14 @@ public class ShopCapacityTrain : MonoBehaviour
         }
     }
     /// <summary>
-    /// Runs after CheckMax in Init, so its result decides the buy button's final visibility.
+    /// Runs after CheckMax in Init; an owned train's button then follows CheckMax again.
     /// </summary>
     public void CheckOwn()
     {
         if (ShopManager.Instance.items[ShopManager.currentItemIndex].objStats.isOwn)
         {
             buyBtn.SetActive(true);
+            CheckMax();
         }
         else
         {

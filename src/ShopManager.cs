@@ -415,7 +415,7 @@ public class ShopManager : MonoBehaviour
 
     public void Save()
     {
-        PlayerPrefs.SetInt("selectedItem", currentItemIndex);
+        PlayerPrefs.SetInt("selectedItem", currentSelectItemIndex);
         saver.paramValues = paramValues;
         saver.paramStats = paramStats;
         saver.capacityStats = capacityStats;

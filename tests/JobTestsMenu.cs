@@ -144,6 +144,7 @@ public class JobTestsMenu : HostTest
         Do("click ShopManager ChangeCurrentItem 1");
         Do("click ShopManager BuyTrain");
         Do("click Param0 BuyUp");
+        Do("click ShopManager ChangeCurrentItem 1");
         Restart();
         ShopManager shop = Find<ShopManager>();
         Assert.Equal(9400, GameManager.money);
