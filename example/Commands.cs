@@ -73,7 +73,7 @@ public static class Commands
         {
             return "no active object " + objectName;
         }
-        foreach (MonoBehaviour component in target.GetComponents<MonoBehaviour>())
+        foreach (object component in target.GetComponents<MonoBehaviour>().Cast<object>().Append(target))
         {
             MethodInfo method = component.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
                 .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == (arg == null ? 0 : 1));

@@ -15,7 +15,7 @@ public static class GameScene
     public const float Step = 300f / 420f;
     public const float Radius = 4f * 420f / (2f * Mathf.PI * 300f / 360f);
     public static readonly int[] StationPoints = { 100, 200, 300 };
-    public const int FirstSign = 20, SecondSign = 60, SemaforNearPoint = 130, SemaforPoint = 150;
+    public const int FirstSign = 20, SecondSign = 60, SemaforNearPoint = 130, SemaforPoint = 150, SemaforPassedPoint = 170;
 
     static readonly string[] rewards =
     {
@@ -182,13 +182,14 @@ public static class GameScene
 
         Init init = Kit.Add<Init>("Init");
         init.timeDelay = 0.5f;
-        GameObject location = EngineHost.CreatePrefab("Location");
+        List<GameObject> location = new List<GameObject>();
         foreach (string part in new[] { "Ground", "Hills", "Trees" })
         {
-            MeshCollider collider = Kit.Obj(part, location.transform).AddComponent<MeshCollider>();
+            location.Add(EngineHost.CreatePrefab(part));
+            MeshCollider collider = Kit.Obj(part + "Mesh", location[location.Count - 1].transform).AddComponent<MeshCollider>();
             collider.enabled = false;
         }
-        init.prefabs = new[] { location };
+        init.prefabs = location.ToArray();
         init.loadingScreen = EngineHost.CreatePrefab("LoadingScreen");
         Kit.Picture("LoadingFill", init.loadingScreen.transform, true);
         Kit.Label("LoadingText", init.loadingScreen.transform, "Loading", "Loading");
@@ -232,8 +233,8 @@ public static class GameScene
         GameObject pause = Screen(ui, canvas, "Pause", false);
         GameObject map = Screen(ui, canvas, "Map", false);
         GameObject missions = Screen(ui, canvas, "MisssionGroup", false);
-        Screen(ui, canvas, "CabinUI", false);
-        Screen(ui, canvas, "OutCabinUI", true);
+        Screen(ui, canvas, "CabinUI", false).GetComponent<ScreenUI>().isProtect = true;
+        Screen(ui, canvas, "OutCabinUI", true).GetComponent<ScreenUI>().isProtect = true;
 
         ui.tutorlList = new GameObject[3];
         for (int i = 0; i < 3; i++)
@@ -459,9 +460,12 @@ public static class GameScene
         Kit.Trigger(light.gameObject, 3);
         light.greenPanel = new[] { Kit.Hidden("Green", light.transform) };
         light.redpanel = new[] { Kit.Obj("Red", light.transform) };
-        SemaforNear near = Kit.Add<SemaforNear>("SemaforNear");
-        near.transform.position = main[SemaforNearPoint];
-        Kit.Trigger(near.gameObject, 3);
+        foreach (int point in new[] { SemaforNearPoint, SemaforPassedPoint })
+        {
+            SemaforNear near = Kit.Add<SemaforNear>("SemaforNear");
+            near.transform.position = main[point];
+            Kit.Trigger(near.gameObject, 3);
+        }
     }
 
     /// <summary>

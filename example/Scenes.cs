@@ -18,5 +18,6 @@ public static class Scenes
         SceneManager.RegisterScene(1, "Game", () => GameScene.Build(false));
         SceneManager.RegisterScene(2, "Missions", () => GameScene.Build(true));
         SceneManager.RegisterScene(3, "TestAds", TestAdsScene.Build);
+        SceneManager.RegisterScene(4, "FakeMenu", () => Kit.Add<FakeMenu>("FakeMenu"));
     }
 }

@@ -12,6 +12,6 @@ public static class TestAdsScene
         TestAds ads = Kit.Add<TestAds>("TestAds", canvas);
         Kit.Set(ads, "loadingPanel", Kit.Obj("LoadingPanel", canvas));
         Kit.Set(ads, "charText", Kit.Label("CharText", canvas));
-        Kit.Set(ads, "bookId", "TrainShop");
+        Kit.Set(ads, "bookId", "TestAds");
     }
 }

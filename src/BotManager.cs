@@ -109,9 +109,9 @@ public class BotManager : MonoBehaviour
         if (this.enabled)
         {
             currentBot++;
-            // Bots start at the waypoint nearest the player's path point 300 ahead, so that index
-            // must exist on the player's path.
-            Transform temp = FindCloseTarget(InstanceManager.Instance.trainStart.path[InstanceManager.Instance.trainStart.currentIndex + 300]);
+            // Bots start at the waypoint nearest the player's path point 300 ahead, counted round
+            // the end of the player's path.
+            Transform temp = FindCloseTarget(InstanceManager.Instance.trainStart.path[(InstanceManager.Instance.trainStart.currentIndex + 300) % InstanceManager.Instance.trainStart.path.Length]);
             int newIndex = wayPoints.path.FindIndex(0, a => a == temp);
             if(botParent == null)
             {

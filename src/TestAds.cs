@@ -19,6 +19,7 @@ public class TestAds : MonoBehaviour
 	{
 		
 		charText.text = "Загрузка данных..\n";
+		LANRIDORCloud.FetchBook(bookId, OnLoad);
 	}
 
 	/// <summary>

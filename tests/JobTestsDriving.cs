@@ -24,17 +24,27 @@ public class JobTestsDriving : HostTest
     {
         Do("click LoadingManager LoadSceneAsync Game");
         Frames(10);
-        Assert.Equal(0f, Commands.Find("LoadingFill").GetComponent<Image>().fillAmount);
+        Image fill = Commands.Find("LoadingFill").GetComponent<Image>();
+        Assert.Equal(0f, fill.fillAmount);
         Assert.Empty(InstanceManager.Instance.trainStart.path);
-        Frames(100);
+        for (int i = 0; i < 100 && fill.fillAmount == 0; i++)
+        {
+            Frames(1);
+        }
+        Assert.InRange(fill.fillAmount, 0.1f, 0.9f);
+        for (int i = 0; i < 100 && Commands.Find("LoadingFill") != null; i++)
+        {
+            Frames(1);
+        }
         Assert.Null(Commands.Find("LoadingFill"));
-        Assert.Equal(3, GameObject.Find("Location").transform.childCount);
+        Assert.All(new[] { "Ground", "Hills", "Trees" }, part => Assert.Equal(1, GameObject.Find(part).transform.childCount));
         Assert.Equal(InstanceManager.Instance.trainStart.transform.position, GameScene.MainPoint(0));
         Assert.Single(InstanceManager.Instance.trainsEngine);
         Assert.Equal(2, InstanceManager.Instance.btrains.Count);
         Assert.Equal("Cabin0", CanvasManager.Instance.cabin.sprite.name);
         Assert.Equal(1, BotManager.Instance.currentBot);
         Assert.Equal(3, MissionController.Instance.missionObjects.Count);
+        Frames(1);
         Assert.Equal(1, Object.FindObjectsOfType<MeshCollider>().Count(c => c.enabled));
         Frames(60);
         Assert.Equal(3, Object.FindObjectsOfType<MeshCollider>().Count(c => c.enabled));
@@ -153,6 +163,8 @@ public class JobTestsDriving : HostTest
         Assert.True(GameManager.Instance.GetEvent("Semafor").isActive);
         Assert.Equal(durability - 10, TrainStastController.Instance.status.durability);
         Assert.False(lights.isActive);
+        DriveTo(GameScene.SemaforPassedPoint + 1, 0.6f);
+        Assert.All(Object.FindObjectsOfType<SemaforNear>(), near => Assert.True(near.isFirst));
     }
 
     [Fact]
@@ -212,6 +224,8 @@ public class JobTestsDriving : HostTest
         MissionObject tooLong = missions.missionObjects.First(m => !m.Check());
         Do("click Mission(Clone)#" + missions.missionObjects.IndexOf(tooLong) + " OnClick");
         Assert.NotNull(Commands.Find("Reselect"));
+        Do("click Reselect SetActive false");
+        Assert.Null(Commands.Find("Reselect"));
         Do("click GameManager MissionNext");
         Assert.NotNull(Commands.Find("GameGroup"));
         Frames(310);
@@ -235,6 +249,14 @@ public class JobTestsDriving : HostTest
         Assert.Equal(0, bots.currentBot);
         Frames(160);
         Assert.True(bot == null);
+        DriveTo(121);
+        for (int i = 0; i < 3000 && bots.trainsEngine.Count == 0; i++)
+        {
+            Frames(1);
+        }
+        Assert.Equal(1, bots.currentBot);
+        Assert.NotEmpty(bots.trainsEngine);
+        Assert.DoesNotContain(log, line => line.StartsWith("Exception"));
     }
 
     [Fact]
@@ -248,6 +270,7 @@ public class JobTestsDriving : HostTest
         Do("click GameManager SetPause false");
         Assert.Equal(1, Time.timeScale);
         Assert.NotNull(Commands.Find("GameGroup"));
+        Assert.NotNull(Commands.Find("OutCabinUI"));
         Do("click GameManager MapOpenClose true");
         Assert.Equal(0, Time.timeScale);
         Assert.Equal(3, Commands.Find("MapMarks").transform.childCount - 1);
@@ -297,6 +320,7 @@ public class JobTestsDriving : HostTest
         Frames(2);
         Assert.Null(Commands.Find("LoadingPanel"));
         Assert.Contains("Не загружены", Text("CharText"));
+        Assert.Contains("0 - Driver (34) <color=red>100</color>", Text("CharText"));
         Do("click TestAds Reward");
         Assert.Equal("Reward\n", Text("CharText"));
         Do("click TestAds Restart");

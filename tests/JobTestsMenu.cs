@@ -168,10 +168,9 @@ public class JobTestsMenu : HostTest
         Do("click SceneSwaper NextScene");
         Frames(1);
         Assert.Equal("Game", SceneManager.GetActiveScene().name);
-        new GameObject("FakeMenu").AddComponent<FakeMenu>();
         SceneManager.LoadScene(0);
         Frames(10);
-        new GameObject("FakeMenu").AddComponent<FakeMenu>();
+        Do("click LoadingManager LoadSceneAsync FakeMenu");
         Frames(1);
         Assert.Equal("Game", SceneManager.GetActiveScene().name);
     }
