@@ -185,8 +185,9 @@ public static class GameScene
         List<GameObject> location = new List<GameObject>();
         foreach (string part in new[] { "Ground", "Hills", "Trees" })
         {
-            location.Add(EngineHost.CreatePrefab(part));
-            MeshCollider collider = Kit.Obj(part + "Mesh", location[location.Count - 1].transform).AddComponent<MeshCollider>();
+            GameObject prefab = EngineHost.CreatePrefab(part);
+            location.Add(prefab);
+            MeshCollider collider = Kit.Obj(part + "Mesh", prefab.transform).AddComponent<MeshCollider>();
             collider.enabled = false;
         }
         init.prefabs = location.ToArray();
