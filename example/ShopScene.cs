@@ -17,6 +17,7 @@ public static class ShopScene
         GameObject audio = Kit.Obj("AudioManager");
         audio.AddComponent<AudioSource>();
         AudioManager audioManager = audio.AddComponent<AudioManager>();
+        Kit.Sound("SoundSlot0", audio.transform);
         foreach (string clip in new[] { "menuMusic", "gameMusic", "clickClip", "applyClip", "deniedClip" })
         {
             Kit.Set(audioManager, clip, Kit.Clip(clip));

@@ -69,7 +69,7 @@ public class AudioManager : MonoBehaviour
         {
             sources[i] = new Source();
             sources[i].source = transform.GetChild(i).GetComponent<AudioSource>();
-            sources[i].sourceTransform = null;
+            sources[i].sourceTransform = transform.GetChild(i);
         }
     }
 

@@ -66,12 +66,12 @@ public class BotManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The count drops by one and is clamped at 0. Every spawned bot object is destroyed after 5
-    /// seconds, and all lists are cleared.
+    /// The count goes back to 0, as every spawned bot object is destroyed after 5 seconds and all
+    /// lists are cleared.
     /// </summary>
     public void DestoyBot()
     {
-        currentBot--;
+        currentBot = 0;
         if(currentBot < 0)
         {
             currentBot = 0;

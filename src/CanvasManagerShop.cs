@@ -182,7 +182,10 @@ public class CanvasManagerShop : MonoBehaviour
                 screenCoach.SetActive(isOn);
                 screenTrain.SetActive(!isOn);
                 btnCoach.SetActive(isOn);
-                btnTrain.SetActive(isOn);
+                if (btnTrain != null)
+                {
+                    btnTrain.SetActive(isOn);
+                }
             }
             else btnCoach.SetActive(false);
         }

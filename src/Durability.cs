@@ -206,7 +206,7 @@ public class DurabilityManager : ScriptableObject
     public int GetCellAngle(float speed, float brake)
     {
         int temp = 0;
-        for (int i = 0; i < angleMatrix.Length - matrixSize; i += matrixSizeAngle)
+        for (int i = 0; i < angleMatrix.Length - matrixSizeAngle; i += matrixSizeAngle)
         {
             if (speed < angleMatrix[0].speed)
             {
@@ -214,7 +214,7 @@ public class DurabilityManager : ScriptableObject
             }
             if (speed > angleMatrix[i].speed && speed < angleMatrix[i + matrixSizeAngle].speed)
             {
-                for (int j = i; j < i + matrixSize; j++)
+                for (int j = i; j < i + matrixSizeAngle; j++)
                 {
                     if (brake > angleMatrix[j].angle && brake <= angleMatrix[j + 1].angle)
                     {
@@ -234,7 +234,7 @@ public class DurabilityManager : ScriptableObject
     /// </summary>
     public bool CheckSaveDrive(float speed, float brake)
     {
-        for (int i = 0; i < angleMatrix.Length - matrixSize; i += matrixSizeAngle)
+        for (int i = 0; i < angleMatrix.Length - matrixSizeAngle; i += matrixSizeAngle)
         {
             if (speed < angleMatrix[0].speed)
             {
@@ -242,7 +242,7 @@ public class DurabilityManager : ScriptableObject
             }
             if (speed > angleMatrix[i].speed && speed < angleMatrix[i + matrixSizeAngle].speed)
             {
-                for (int j = 0; j < matrixSize; j++)
+                for (int j = 0; j < matrixSizeAngle; j++)
                 {
                     if (brake > angleMatrix[i+ j].angle)
                     {

@@ -17,9 +17,9 @@ public static class Helper
 
     /// <summary>
     /// Turns each point to face the next one when forward is set, or the previous one otherwise. A
-    /// point closer than 1.5 to its predecessor passes its rotation back. Circle mode aims the end
-    /// at path[1], skipping point 0. Going backward, points 0 and 1 are left unturned unless circle
-    /// is set.
+    /// point closer than 1.5 to its predecessor takes the predecessor's rotation. Circle mode aims
+    /// the end at path[1], skipping point 0. Going backward, points 0 and 1 are left unturned unless
+    /// circle is set.
     /// </summary>
     public static void SetLookAt(Transform[] path, bool forward, bool circle = false)
     {
@@ -29,7 +29,7 @@ public static class Helper
             {
                 if (i > 1 && Vector3.Distance(path[i].position, path[i - 1].position) < 1.5f)
                 {
-                    path[i - 1].rotation = path[i].rotation;
+                    path[i].rotation = path[i - 1].rotation;
                 }
                 else
                 {

@@ -173,7 +173,7 @@ public class InstanceManager : MonoBehaviour
                 btrains[btrains.Count - 1].path = trainStart.path;
                 btrains[btrains.Count - 1].pathCurrentParent = trainStart.pathCurrentParent;
                 btrains[btrains.Count - 1].startIndex = trainStart.currentIndex;
-                if (t == TrainStastController.Instance.stats.carriageCount - 1)
+                if (t == TrainStastController.Instance.stats.carriageCount)
                 {
                     curr.bigObstacleStart.gameObject.SetActive(false);
                     curr.bigObstacleEnd.gameObject.SetActive(true);

@@ -108,8 +108,8 @@ public class MissionController : MonoBehaviour {
         }
     }
     public void GenerateMissions() {
-        // Read before the old entries are destroyed. Real and extra missions for every station are
-        // priced against this one goods name.
+        // Read before the old entries are destroyed. Real and extra missions for every station
+        // carry this one goods name and are priced against it.
         string goodsName = GetGoodsName(currentStations);
         if (missionObjects != null && missionObjects.Count > 0) {
             foreach (var item in missionObjects) {
@@ -127,7 +127,7 @@ public class MissionController : MonoBehaviour {
 
                 mission.Init(
                     null,
-                    stations[0].goods[Random.Range(0, stations[0].goods.Count)].name,
+                    goodsName,
                     stations[i].name,
                     (int)Random.Range(1f, TrainStastController.Instance.stats.carriageCount + 1f),
                     goodsInfo.costsMulti * cost,

@@ -55,6 +55,7 @@ public class NoMoneyWindow : MonoBehaviour
 
     public void CloseWindow()
     {
+        this.opened = false;
         this.panel.SetActive(false);
     }
 

@@ -81,7 +81,7 @@ public class ShopTrainObj : MonoBehaviour
     }
     public void SaveCapacity(int i)
     {
-        // Writes under "paramPeople" + i + index.
-        PlayerPrefs.SetInt("paramPeople" + i + ShopManager.currentItemIndex, trainCapacity[i]);
+        // Writes under the key LoadCapacity reads.
+        PlayerPrefs.SetInt("paramTrain" + i + ShopManager.currentItemIndex, trainCapacity[i]);
     }
 }

@@ -40,8 +40,8 @@ public class SpeedLimit : MonoBehaviour {
             }
             else {
                 timerUI -= Time.deltaTime;
-                // The image shows while timerUI is above half of timerDelayUI. When it reaches
-                // half, the image hides and timerUI is set back to twice timerDelayUI.
+                // The image shows while timerUI is above half of timerDelayUI and hides below it.
+                // Once timerUI runs out, it is set back to twice timerDelayUI.
                 if (timerUI > timerDelayUI / 2f) {
                     if (CanvasManager.Instance.speedLimitImage.activeSelf == false) {
                         CanvasManager.Instance.speedLimitImage.SetActive(true);
@@ -51,7 +51,9 @@ public class SpeedLimit : MonoBehaviour {
                     if (CanvasManager.Instance.speedLimitImage.activeSelf == true) {
                         CanvasManager.Instance.speedLimitImage.SetActive(false);
                     }
-                    timerUI = 2f * timerDelayUI;
+                    if (timerUI < 0f) {
+                        timerUI = 2f * timerDelayUI;
+                    }
                 }
             }
 

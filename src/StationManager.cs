@@ -115,7 +115,7 @@ public class StationManager : MonoBehaviour {
             activatorsParent.Add(Instantiate(inst, stations[i].transform));
             activatorsParent[activatorsParent.Count - 1].transform.localPosition = Vector3.zero;
             activatorsParent[activatorsParent.Count - 1].transform.localScale = Vector3.one;
-            activatorsParent[activatorsParent.Count - 1].transform.rotation = stations[i].original.transform.localRotation;
+            activatorsParent[activatorsParent.Count - 1].transform.localRotation = stations[i].original.transform.localRotation;
             stations[i].activatorParent = activatorsParent[activatorsParent.Count - 1];
         }
     }

@@ -76,7 +76,7 @@ public class DurabilityRulesTests : HostTest
     }
 
     [Fact]
-    public void GetCellAngleFindsTheRowAndTheNextColumn()
+    public void AngleLookUpsFindTheRowAndTheNextColumn()
     {
         DurabilityManager manager = Manager(4);
         manager.GenerateAngleTable();
@@ -84,6 +84,13 @@ public class DurabilityRulesTests : HostTest
         Assert.Equal(2, manager.GetCellAngle(35, 8));
         Assert.Equal(1, manager.GetCellAngle(35, 6));
         Assert.Equal(0, manager.GetCellAngle(30, 8));
+
+        manager.matrixSizeAngle = 6;
+        manager.GenerateAngleTable();
+        // angles 0, 2, 4, 7, 10, 13; row 30 to 40 holds 0, 1, 1, 2, 2, 2
+        Assert.Equal(2, manager.GetCellAngle(35, 12));
+        Assert.Equal(0, manager.GetCellAngle(45, 5));
+        Assert.False(manager.CheckSaveDrive(45, 8));
     }
 
     [Fact]

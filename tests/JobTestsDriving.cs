@@ -41,6 +41,7 @@ public class JobTestsDriving : HostTest
         Assert.Equal(InstanceManager.Instance.trainStart.transform.position, GameScene.MainPoint(0));
         Assert.Single(InstanceManager.Instance.trainsEngine);
         Assert.Equal(2, InstanceManager.Instance.btrains.Count);
+        Assert.True(InstanceManager.Instance.trainsEngine[0].carriedge.GetComponent<Carriedge>().bigObstacleEnd.gameObject.activeSelf);
         Assert.Equal("Cabin0", CanvasManager.Instance.cabin.sprite.name);
         Assert.Equal(1, BotManager.Instance.currentBot);
         Assert.Equal(3, MissionController.Instance.missionObjects.Count);
@@ -126,7 +127,7 @@ public class JobTestsDriving : HostTest
             Frames(1);
             hidden += Commands.Find("SpeedLimitSign") == null ? 1 : 0;
         }
-        Assert.InRange(hidden, 1, 10);
+        Assert.InRange(hidden, 12, 20);
         Frames(40);
         Assert.NotNull(Commands.Find("SpeedLimitSign"));
         Assert.True(GameManager.Instance.GetEvent("SpeedNotOk").isActive);
@@ -238,6 +239,9 @@ public class JobTestsDriving : HostTest
         Play();
         BotManager bots = BotManager.Instance;
         TrainEngine bot = bots.trainsEngine[0];
+        bots.maxBot = 2;
+        bots.SpawnBot();
+        Assert.Equal(2, bots.currentBot);
         Vector3 start = bot.transform.position;
         Frames(30);
         Assert.True(Vector3.Distance(start, bot.transform.position) > 5);

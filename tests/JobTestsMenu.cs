@@ -23,6 +23,9 @@ public class JobTestsMenu : HostTest
         Assert.Equal(36, Find<TextStylesBase>().styles[(int)TextStyleType.TitleContent].textSize);
         Assert.Equal(40, Commands.Find("TrainName").GetComponent<UnityEngine.UI.Text>().fontSize);
         Assert.True(Find<AudioManager>().GetComponent<AudioSource>().isPlaying);
+        Transform camera = Find<ShopCamera>().transform;
+        Find<AudioManager>().PlaySound(Kit.Clip("Horn"), camera);
+        Assert.Equal(camera.position, Commands.Find("SoundSlot0").transform.position);
     }
 
     [Fact]
@@ -106,6 +109,10 @@ public class JobTestsMenu : HostTest
         Assert.Equal(9850, GameManager.money);
         Assert.Equal(1, Find<ShopManager>().items[0].GetParamById("Train0").lvlUp);
         Assert.Equal("300", Text("WagonCost0"));
+        ShopTrainObj train = Find<ShopManager>().items[0];
+        train.trainCapacity[0] = 3;
+        train.SaveCapacity(0);
+        Assert.Equal(3, train.LoadCapacity(0));
     }
 
     [Fact]

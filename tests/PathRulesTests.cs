@@ -64,6 +64,15 @@ public class PathRulesTests : HostTest
     }
 
     [Fact]
+    public void SetLookAtForwardTurnsANearPointLikeItsPredecessor()
+    {
+        Transform[] p = Points(new[] { new Vector3(0, 0, 0), new Vector3(0, 0, 10), new Vector3(10, 0, 10), new Vector3(11, 0, 10), new Vector3(11, 0, 20) });
+        Helper.SetLookAt(p, true);
+        Faces(Vector3.right, p[2]);
+        Faces(Vector3.right, p[3]);
+    }
+
+    [Fact]
     public void SetLookAtBackwardLeavesTheFirstTwoPoints()
     {
         Transform[] p = Points(bent);

@@ -64,6 +64,19 @@ public class ShopRulesTests : HostTest
     }
 
     [Fact]
+    public void CoachScreenWorksWithoutATrainButton()
+    {
+        Find<ShopManager>().isUseCoach = true;
+        CanvasManagerShop ui = Find<CanvasManagerShop>();
+        ui.screenCoach = Kit.Obj("CoachScreen");
+        ui.screenTrain = Kit.Obj("TrainScreen");
+        ui.btnCoach = Kit.Obj("CoachButton");
+        ui.UpdatePlayBtn(true);
+        Assert.True(ui.btnCoach.activeSelf);
+        Assert.False(ui.screenTrain.activeSelf);
+    }
+
+    [Fact]
     public void OwnershipIsKeptByIndexAndTheFirstTrainIsAlwaysOwned()
     {
         Do("click ShopManager CheatBtn");
