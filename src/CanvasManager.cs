@@ -202,7 +202,7 @@ public class CanvasManager : MonoBehaviour
     {
         for (int t = 0; t < tasks.Count; t++)
         {
-            if(!(tasks[t] == null))
+            if(tasks[t] != null)
             {
                 return;
             }
@@ -313,7 +313,7 @@ public class CanvasManager : MonoBehaviour
     /// </summary>
     public void SetScreenByName(string name, bool isOn, bool isOffOther = false)
     {
-        if (!(currentScreen == null))
+        if (currentScreen != null)
         {
             prevScreen = currentScreen;
         }

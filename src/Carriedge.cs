@@ -35,7 +35,7 @@ public class Carriedge : MonoBehaviour
                     {
                         // Passengers are parented to their waypoint, so they move with the
                         // carriage; spawnPrefabs must be non-empty.
-                        GameObject go = Instantiate(spawnPrefabs[Random.Range(0, spawnPrefabs.Length)], sitWp[i].transform.position, sitWp[i].transform.rotation, sitWp[i].transform) as GameObject;
+                        GameObject go = Instantiate(spawnPrefabs[Random.Range(0, spawnPrefabs.Length)], sitWp[i].transform.position, sitWp[i].transform.rotation, sitWp[i].transform);
                         go.GetComponent<AiInTrain>().isStay = false;
                     }
                 }
@@ -48,7 +48,7 @@ public class Carriedge : MonoBehaviour
                     // chance.
                     if (Random.Range(0, 100) > 20)
                     {
-                        GameObject go = Instantiate(spawnPrefabs[Random.Range(0, spawnPrefabs.Length)], stayWp[i].transform.position, stayWp[i].transform.rotation, stayWp[i].transform) as GameObject;
+                        GameObject go = Instantiate(spawnPrefabs[Random.Range(0, spawnPrefabs.Length)], stayWp[i].transform.position, stayWp[i].transform.rotation, stayWp[i].transform);
                         go.GetComponent<AiInTrain>().isStay = true;
                     }
                 }

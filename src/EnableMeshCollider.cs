@@ -22,15 +22,15 @@ public class EnableMeshCollider : MonoBehaviour
             return;
         // Unscaled time so colliders still enable while the game is paused.
         this.timer -= Time.unscaledDeltaTime;
-        if ((double)this.timer >= 0.0)
+        if (this.timer >= 0f)
             return;
         if (this.i < this.meshCollider.Count)
         {
-            ((Collider)this.meshCollider[this.i]).enabled = true;
+            this.meshCollider[this.i].enabled = true;
             ++this.i;
             this.timer = this.timeDelay;
         }
         else
-            Object.Destroy((Object)this);
+            Object.Destroy(this);
     }
 }

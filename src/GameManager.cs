@@ -128,7 +128,7 @@ public class GameManager : MonoBehaviour
             LANRIDORFlurry.Instance.pSetEventStr("Reach XP Level " + lvl.ToString());
             currentLvlCup = (lvl + 1) * 20;
         }
-        CanvasManager.Instance.UpdateXpStatus((float)xp / (float)currentLvlCup, lvl);
+        CanvasManager.Instance.UpdateXpStatus(xp / currentLvlCup, lvl);
     }
 
     public void AddDurability(int value)
@@ -192,7 +192,7 @@ public class GameManager : MonoBehaviour
         for (int t = 0; t < rewardInfo.Length; t++)
         {
             RewardInfo info = rewardInfo[t].GetReward(nameT);
-            if (!(info == null))
+            if (info != null)
             {
                 switch (type)
                 {

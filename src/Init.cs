@@ -34,11 +34,11 @@ public class Init : MonoBehaviour
         this.instLoading = Object.Instantiate<GameObject>(this.loadingScreen, this.canvas.transform);
         Rect rect = this.canvas.GetComponent<RectTransform>().rect;
         this.instLoading.transform.localPosition = Vector3.zero;
-        foreach (Component component in this.instLoading.GetComponentsInChildren<Image>())
+        foreach (Image image in this.instLoading.GetComponentsInChildren<Image>())
         {
-            if (((Image)component).type == Image.Type.Filled)
+            if (image.type == Image.Type.Filled)
             {
-                this.fill = (Image)component;
+                this.fill = image;
                 break;
             }
         }
@@ -51,9 +51,9 @@ public class Init : MonoBehaviour
         this.parent = null;
         // Reuses an existing scene object named like the prefab as the parent, otherwise creates
         // an empty one.
-        this.parent = GameObject.Find(((Object)this.prefabs[this.i]).name);
-        if ((Object)this.parent == (Object)null)
-            this.parent = new GameObject(((Object)this.prefabs[this.i]).name);
+        this.parent = GameObject.Find(this.prefabs[this.i].name);
+        if (this.parent == null)
+            this.parent = new GameObject(this.prefabs[this.i].name);
         // Iterating a Transform yields only direct children.
         foreach (Transform transform in this.prefabs[this.i].transform)
             this.currentList.Add(transform);
@@ -75,27 +75,27 @@ public class Init : MonoBehaviour
         this.timer -= Time.unscaledDeltaTime;
         // At most one child is copied per delay; skipped entries advance j without resetting the
         // timer, so they cost one frame each.
-        if ((double)this.timer < 0.0)
+        if (this.timer < 0f)
         {
             if (this.i < this.prefabs.Length)
             {
                 if (this.j < this.currentPrefab.Length)
                 {
                     // Only children of the prefab being processed are copied.
-                    if ((Object)(this.currentPrefab[this.j]).transform.parent == (Object)this.prefabs[this.i].transform)
+                    if (this.currentPrefab[this.j].transform.parent == this.prefabs[this.i].transform)
                     {
-                        GameObject gameObject = Object.Instantiate<GameObject>((this.currentPrefab[this.j]).gameObject);
+                        GameObject gameObject = Object.Instantiate<GameObject>(this.currentPrefab[this.j].gameObject);
                         gameObject.transform.parent = this.parent.transform;
-                        gameObject.transform.localPosition = (this.currentPrefab[this.j]).transform.localPosition;
-                        gameObject.transform.localRotation = (this.currentPrefab[this.j]).transform.localRotation;
-                        gameObject.transform.localScale = (this.currentPrefab[this.j]).transform.localScale;
+                        gameObject.transform.localPosition = this.currentPrefab[this.j].transform.localPosition;
+                        gameObject.transform.localRotation = this.currentPrefab[this.j].transform.localRotation;
+                        gameObject.transform.localScale = this.currentPrefab[this.j].transform.localScale;
                         this.timer = this.timeDelay;
-                        foreach (Component component in gameObject.GetComponentsInChildren<MeshCollider>())
+                        foreach (MeshCollider childCollider in gameObject.GetComponentsInChildren<MeshCollider>())
                         {
                             // Only colliders that start disabled are collected, to be switched on
                             // later one at a time.
-                            if (!((Collider)component).enabled)
-                                this.meshCollider.Add((MeshCollider)component);
+                            if (!childCollider.enabled)
+                                this.meshCollider.Add(childCollider);
                         }
                     }
                     ++this.j;
@@ -111,16 +111,16 @@ public class Init : MonoBehaviour
                         this.instLoading.SetActive(false);
                         this.enableMesh.meshCollider = this.meshCollider;
                         InstanceManager.Instance.StartOut();
-                        Object.Destroy(( Object)this);
+                        Object.Destroy(this);
                     }
                     else
                     {
                         this.parent = null;
-                        this.parent = GameObject.Find(((Object)this.prefabs[this.i]).name);
+                        this.parent = GameObject.Find(this.prefabs[this.i].name);
                         foreach (Transform transform in this.prefabs[this.i].transform)
                             this.currentList.Add(transform);
-                        if ((Object)this.parent == (Object)null)
-                            this.parent = new GameObject(((Object)this.prefabs[this.i]).name);
+                        if (this.parent == null)
+                            this.parent = new GameObject(this.prefabs[this.i].name);
                         this.parent.transform.position = this.prefabs[this.i].transform.position;
                         this.parent.transform.rotation = this.prefabs[this.i].transform.rotation;
                         this.parent.transform.localScale = this.prefabs[this.i].transform.localScale;
@@ -133,10 +133,10 @@ public class Init : MonoBehaviour
                 this.instLoading.SetActive(false);
                 this.enableMesh.meshCollider = this.meshCollider;
                 InstanceManager.Instance.StartOut();
-                Object.Destroy(( Object)this);
+                Object.Destroy(this);
             }
         }
         // Progress counts finished prefabs, e.g. 2 of 4 gives 0.5.
-        this.fill.fillAmount = (float)this.i / (float)this.prefabs.Length;
+        this.fill.fillAmount = (float)this.i / this.prefabs.Length;
     }
 }

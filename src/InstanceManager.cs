@@ -76,7 +76,7 @@ public class InstanceManager : MonoBehaviour
 
     public void DeactivateStopline()
     {
-        if (!(activeStopLine == null))
+        if (activeStopLine != null)
         {
             Destroy(activeStopLine);
         }

@@ -35,7 +35,7 @@ public class NoMoneyWindow : MonoBehaviour
 
     public void OpenWindow(int price)
     {
-        this.OpenWindow((UnityAction)null, price);
+        this.OpenWindow(null, price);
     }
 
     /// <summary>
@@ -47,9 +47,9 @@ public class NoMoneyWindow : MonoBehaviour
         this.priceValue = price;
         this.panel.SetActive(true);
         // Animation is optional; the panel opens without it.
-        if ((bool)((Object)this.GetComponent<Animation>()))
+        if (this.GetComponent<Animation>())
             this.GetComponent<Animation>().Play();
-        if ((Object)this.priceText != (Object)null)
+        if (this.priceText != null)
             this.priceText.text = price.ToString();
     }
 
