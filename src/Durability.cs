@@ -179,12 +179,11 @@ public class DurabilityManager : ScriptableObject
     /// </summary>
     public int GetCellBrake(float speed, float brake)
     {
-        int temp = 0;
         for (int i = 0; i < brakeMatrix.Length - matrixSize; i+=matrixSize)
         {
             if(speed < brakeMatrix[0].speed)
             {
-                return temp;
+                return 0;
             }
             if (speed > brakeMatrix[i].speed && speed < brakeMatrix[i + matrixSize].speed)
             {
@@ -197,7 +196,7 @@ public class DurabilityManager : ScriptableObject
                 }
             }
         }
-        return temp;
+        return 0;
     }
 
     /// <summary>
@@ -205,12 +204,11 @@ public class DurabilityManager : ScriptableObject
     /// </summary>
     public int GetCellAngle(float speed, float brake)
     {
-        int temp = 0;
         for (int i = 0; i < angleMatrix.Length - matrixSizeAngle; i += matrixSizeAngle)
         {
             if (speed < angleMatrix[0].speed)
             {
-                return temp;
+                return 0;
             }
             if (speed > angleMatrix[i].speed && speed < angleMatrix[i + matrixSizeAngle].speed)
             {
@@ -223,7 +221,7 @@ public class DurabilityManager : ScriptableObject
                 }
             }
         }
-        return temp;
+        return 0;
     }
 
     /// <summary>

@@ -119,7 +119,6 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void AddXp(int amount)
     {
-        int tempLvl = lvl;
         xp += amount;
         if (xp >= currentLvlCup)
         {
@@ -162,7 +161,6 @@ public class GameManager : MonoBehaviour
         InstanceManager.Instance.trainStart.playerChoises.Add(choise);
         for (int t = 0; t < trains.Length; t++)
         {
-            int d = trains[t].playerChoises.Count - InstanceManager.Instance.trainStart.playerChoises.Count;
             for (int i = trains[t].playerChoises.Count - 1; i >= 0; i--)
             {
                 trains[t].playerChoises.Remove(trains[t].playerChoises[i]);
@@ -172,7 +170,6 @@ public class GameManager : MonoBehaviour
 
         for (int t = 0; t < btrains.Length; t++)
         {
-            int d = btrains[t].playerChoises.Count - InstanceManager.Instance.trainStart.playerChoises.Count;
             for (int i = btrains[t].playerChoises.Count - 1; i >= 0; i--)
             {
                 btrains[t].playerChoises.Remove(btrains[t].playerChoises[i]);

@@ -32,7 +32,6 @@ public class Init : MonoBehaviour
         Time.timeScale = 1f;
         this.canvas = Object.FindObjectOfType<Canvas>();
         this.instLoading = Object.Instantiate<GameObject>(this.loadingScreen, this.canvas.transform);
-        Rect rect = this.canvas.GetComponent<RectTransform>().rect;
         this.instLoading.transform.localPosition = Vector3.zero;
         foreach (Image image in this.instLoading.GetComponentsInChildren<Image>())
         {

@@ -202,8 +202,7 @@ public class InstanceManager : MonoBehaviour
     /// </summary>
     public int FindSoClosePoint(int i, Vector3 tr)
     {
-        Vector3 delt = (WaypointCircuit.Instance.waypointList.items[i].position - tr);
-        var d = delt.magnitude;
+        float d = (WaypointCircuit.Instance.waypointList.items[i].position - tr).magnitude;
         for (int t = i + 1; t < WaypointCircuit.Instance.waypointList.items.Count; t++)
         {
             float d2 = (WaypointCircuit.Instance.waypointList.items[t].position - tr).magnitude;

@@ -126,14 +126,12 @@ public class SpeedLimit : MonoBehaviour {
     /// units away.
     /// </summary>
     public int GetClose(Transform[] path) {
-        Vector3 temp = path[0].position;
         float minD = 1000000;
         int result = 0;
         for(int i = 0; i < path.Length; i++) {
             float d = (path[i].position - transform.position).magnitude;
             if(d < minD) {
                 minD = d;
-                temp = path[i].position;
                 result = i;
             }
         }
