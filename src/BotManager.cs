@@ -111,27 +111,27 @@ public class BotManager : MonoBehaviour
             currentBot++;
             // Bots start at the waypoint nearest the player's path point 300 ahead, counted round
             // the end of the player's path.
-            Transform temp = FindCloseTarget(InstanceManager.Instance.trainStart.path[(InstanceManager.Instance.trainStart.currentIndex + 300) % InstanceManager.Instance.trainStart.path.Length]);
-            int newIndex = wayPoints.path.FindIndex(0, a => a == temp);
+            Transform startPoint = FindCloseTarget(InstanceManager.Instance.trainStart.path[(InstanceManager.Instance.trainStart.currentIndex + 300) % InstanceManager.Instance.trainStart.path.Length]);
+            int newIndex = wayPoints.path.FindIndex(0, a => a == startPoint);
             if(botParent == null)
             {
                 botParent = new GameObject("BotParent");
             }
-            // A bot has 1 to 4 cars, because the upper bound is exclusive. num2 also indexes
+            // A bot has 1 to 4 cars, because the upper bound is exclusive. prefabIndex also indexes
             // botTrainPrefab, so botTrainPrefab needs at least as many entries as
             // botCarriedgePrefab.
-            int num = Random.Range(1, 5);
-            int num2 = Random.Range(0, botCarriedgePrefab.Length);
-            for (int i = 0; i < num; i++)
+            int carCount = Random.Range(1, 5);
+            int prefabIndex = Random.Range(0, botCarriedgePrefab.Length);
+            for (int i = 0; i < carCount; i++)
             {
                 GameObject trainPrefab;
                 if (i < 1)
                 {
-                    trainPrefab = Instantiate(botTrainPrefab[num2].gameObject, botParent.transform);
+                    trainPrefab = Instantiate(botTrainPrefab[prefabIndex].gameObject, botParent.transform);
                 }
                 else
                 {
-                    trainPrefab = Instantiate(botCarriedgePrefab[num2].gameObject, botParent.transform);
+                    trainPrefab = Instantiate(botCarriedgePrefab[prefabIndex].gameObject, botParent.transform);
                 }
 
                 // Each car gets its own engine built from bonusTrainPrefab, which serves as the
@@ -148,8 +148,8 @@ public class BotManager : MonoBehaviour
                 // point. All cars share the path index newIndex.
                 if (endTrainsList.Count < 1)
                 {
-                    trainsEngine[trainsEngine.Count - 1].transform.position = temp.position;
-                    trainsEngine[trainsEngine.Count - 1].transform.rotation = temp.rotation;
+                    trainsEngine[trainsEngine.Count - 1].transform.position = startPoint.position;
+                    trainsEngine[trainsEngine.Count - 1].transform.rotation = startPoint.rotation;
                     trainsEngine[trainsEngine.Count - 1].startIndex = newIndex;
                     trainsEngine[trainsEngine.Count - 1].currentIndex = newIndex;
                 }
@@ -168,21 +168,21 @@ public class BotManager : MonoBehaviour
                 // The carriage is parented under its engine and anchored at the engine origin.
                 // endTraind moves to botParent so it travels separately. Big obstacles and people
                 // are turned off for bots.
-                Carriedge temp1 = trainPrefab.GetComponent<Carriedge>();
-                temp1.transform.parent = trainsEngine[trainsEngine.Count - 1].transform;
-                temp1.startTrain.localPosition = Vector3.zero;
-                temp1.startTrain.localRotation = Quaternion.identity;
-                temp1.isSpawnPeople = false;
-                temp1.Init();
-                temp1.endTraind.parent = botParent.transform;
-                temp1.bigObstacleStart.gameObject.SetActive(false);
-                temp1.bigObstacleEnd.gameObject.SetActive(false);
+                Carriedge car = trainPrefab.GetComponent<Carriedge>();
+                car.transform.parent = trainsEngine[trainsEngine.Count - 1].transform;
+                car.startTrain.localPosition = Vector3.zero;
+                car.startTrain.localRotation = Quaternion.identity;
+                car.isSpawnPeople = false;
+                car.Init();
+                car.endTraind.parent = botParent.transform;
+                car.bigObstacleStart.gameObject.SetActive(false);
+                car.bigObstacleEnd.gameObject.SetActive(false);
 
-                trainsEngine[trainsEngine.Count - 1].carriedge = temp1.startTrain.gameObject;
+                trainsEngine[trainsEngine.Count - 1].carriedge = car.startTrain.gameObject;
                 trainsEngine[trainsEngine.Count - 1].endtrain = btrain;
-                endTrainsList.Add(temp1.endTraind);
+                endTrainsList.Add(car.endTraind);
 
-                btrains[btrains.Count - 1].gameObject.transform.position = temp1.endTraind.position;
+                btrains[btrains.Count - 1].gameObject.transform.position = car.endTraind.position;
                 btrains[btrains.Count - 1].path = wayPoints.path.ToArray();
                 btrains[btrains.Count - 1].pathCurrentParent = wayPoints;
                 btrains[trainsEngine.Count - 1].startIndex = newIndex;

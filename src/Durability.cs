@@ -199,10 +199,7 @@ public class DurabilityManager : ScriptableObject
         return 0;
     }
 
-    /// <summary>
-    /// The second parameter is compared against cell angles.
-    /// </summary>
-    public int GetCellAngle(float speed, float brake)
+    public int GetCellAngle(float speed, float angle)
     {
         for (int i = 0; i < angleMatrix.Length - matrixSizeAngle; i += matrixSizeAngle)
         {
@@ -214,7 +211,7 @@ public class DurabilityManager : ScriptableObject
             {
                 for (int j = i; j < i + matrixSizeAngle; j++)
                 {
-                    if (brake > angleMatrix[j].angle && brake <= angleMatrix[j + 1].angle)
+                    if (angle > angleMatrix[j].angle && angle <= angleMatrix[j + 1].angle)
                     {
                         return angleMatrix[j + 1].value;
                     }
@@ -230,7 +227,7 @@ public class DurabilityManager : ScriptableObject
     /// angle of at least the third-from-last cell's angle, this returns whether that cell's value
     /// is 0.
     /// </summary>
-    public bool CheckSaveDrive(float speed, float brake)
+    public bool CheckSaveDrive(float speed, float angle)
     {
         for (int i = 0; i < angleMatrix.Length - matrixSizeAngle; i += matrixSizeAngle)
         {
@@ -242,7 +239,7 @@ public class DurabilityManager : ScriptableObject
             {
                 for (int j = 0; j < matrixSizeAngle; j++)
                 {
-                    if (brake > angleMatrix[i+ j].angle)
+                    if (angle > angleMatrix[i+ j].angle)
                     {
                         if (angleMatrix[i + matrixSizeAngle + j].angle >= angleMatrix[angleMatrix.Length - 3].angle)
                         {

@@ -54,8 +54,8 @@ public class Init : MonoBehaviour
         if (this.parent == null)
             this.parent = new GameObject(this.prefabs[this.i].name);
         // Iterating a Transform yields only direct children.
-        foreach (Transform transform in this.prefabs[this.i].transform)
-            this.currentList.Add(transform);
+        foreach (Transform child in this.prefabs[this.i].transform)
+            this.currentList.Add(child);
         this.parent.transform.position = this.prefabs[this.i].transform.position;
         this.parent.transform.rotation = this.prefabs[this.i].transform.rotation;
         this.parent.transform.localScale = this.prefabs[this.i].transform.localScale;
@@ -83,13 +83,13 @@ public class Init : MonoBehaviour
                     // Only children of the prefab being processed are copied.
                     if (this.currentPrefab[this.j].transform.parent == this.prefabs[this.i].transform)
                     {
-                        GameObject gameObject = Object.Instantiate<GameObject>(this.currentPrefab[this.j].gameObject);
-                        gameObject.transform.parent = this.parent.transform;
-                        gameObject.transform.localPosition = this.currentPrefab[this.j].transform.localPosition;
-                        gameObject.transform.localRotation = this.currentPrefab[this.j].transform.localRotation;
-                        gameObject.transform.localScale = this.currentPrefab[this.j].transform.localScale;
+                        GameObject copy = Object.Instantiate<GameObject>(this.currentPrefab[this.j].gameObject);
+                        copy.transform.parent = this.parent.transform;
+                        copy.transform.localPosition = this.currentPrefab[this.j].transform.localPosition;
+                        copy.transform.localRotation = this.currentPrefab[this.j].transform.localRotation;
+                        copy.transform.localScale = this.currentPrefab[this.j].transform.localScale;
                         this.timer = this.timeDelay;
-                        foreach (MeshCollider childCollider in gameObject.GetComponentsInChildren<MeshCollider>())
+                        foreach (MeshCollider childCollider in copy.GetComponentsInChildren<MeshCollider>())
                         {
                             // Only colliders that start disabled are collected, to be switched on
                             // later one at a time.
@@ -116,8 +116,8 @@ public class Init : MonoBehaviour
                     {
                         this.parent = null;
                         this.parent = GameObject.Find(this.prefabs[this.i].name);
-                        foreach (Transform transform in this.prefabs[this.i].transform)
-                            this.currentList.Add(transform);
+                        foreach (Transform child in this.prefabs[this.i].transform)
+                            this.currentList.Add(child);
                         if (this.parent == null)
                             this.parent = new GameObject(this.prefabs[this.i].name);
                         this.parent.transform.position = this.prefabs[this.i].transform.position;

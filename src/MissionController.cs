@@ -141,15 +141,15 @@ public class MissionController : MonoBehaviour {
         // countFakeMissions are added. With no station besides the current one this loop never
         // ends.
         for (int i = 0; i < countFakeMissions;) {
-            int tempnum = Random.Range(0, stations.Count);
-            if (tempnum != currentStations) {
+            int stationIndex = Random.Range(0, stations.Count);
+            if (stationIndex != currentStations) {
                 MissionObject mission = Instantiate(prefabMission, parentGenerate);
                 mission.gameObject.transform.localScale = Vector3.one;
-                Goods goodsInfo = FindGoodsByName(goodsName, tempnum);
+                Goods goodsInfo = FindGoodsByName(goodsName, stationIndex);
                 mission.Init(
                  null,
                  goodsName,
-                 stations[tempnum].name,
+                 stations[stationIndex].name,
                  (int)Random.Range(TrainStastController.Instance.stats.carriageCount + 1f, GameManager.Instance.saver.paramValues[GameManager.Instance.saver.paramValues.Length - 1].carriedge),
                  goodsInfo.costsMulti * cost,
                  goodsInfo.costsMulti * costXP);
@@ -176,7 +176,7 @@ public class MissionController : MonoBehaviour {
         current.Init();
     }
 
-    public void ApplyMission(string nameStation, string namGoods, int reward) {
+    public void ApplyMission(string nameStation, string nameGoods, int reward) {
         Station stat = StationManager.Instance.GetStationByName(nameStation);
 
         // Hides stations not flagged isActive, then shows the target even if it is not flagged.
@@ -185,7 +185,7 @@ public class MissionController : MonoBehaviour {
                 StationManager.Instance.stations[i].gameObject.SetActive(false);
             }
         }
-        CanvasManager.Instance.UpdateMissionText(namGoods, nameStation);
+        CanvasManager.Instance.UpdateMissionText(nameGoods, nameStation);
         stat.gameObject.SetActive(true);
         // The destination becomes the current station, so the next generation offers routes from
         // there.

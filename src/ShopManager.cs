@@ -248,11 +248,11 @@ public class ShopManager : MonoBehaviour
     /// </summary>
     public bool CheckLoadFromGD()
     {
-        bool flag = true;
+        bool allLoaded = true;
         int k = 0;
         for (int i = 0; i < isLoaded.Length; i++)
         {
-            flag &= isLoaded[i];
+            allLoaded &= isLoaded[i];
             if (isLoaded[i])
             {
                 k++;
@@ -261,7 +261,7 @@ public class ShopManager : MonoBehaviour
 
         CanvasManagerShop.Instance.UpdateBar(k);
 
-        return flag;
+        return allLoaded;
     }
 
     public void CheckLoad()

@@ -50,7 +50,7 @@ public class TestAds : MonoBehaviour
 	/// Ignores results for other sheets; a failed cloud load still reads characters from the local
 	/// file.
 	/// </summary>
-	void OnLoad (string id, bool succsess) 
+	void OnLoad (string id, bool success) 
 	{
 		if ( id == bookId ) 
 		{
@@ -58,7 +58,7 @@ public class TestAds : MonoBehaviour
 
 			if ( chars != null ) 
 			{
-				charText.text += succsess ? "Облако доступно\nЗагружены данные из <b>облака</b>\n" : "<color=red>Облако недоступно</color>\nЗагружены данные из <b>файла</b>\n";
+				charText.text += success ? "Облако доступно\nЗагружены данные из <b>облака</b>\n" : "<color=red>Облако недоступно</color>\nЗагружены данные из <b>файла</b>\n";
 				for ( int i = 0; i < chars.Length; i++ ) 
 				{
 					charText.text += i + " - " + chars[i].name + " (" + chars[i].age + ") <color=red>" + chars[i].health + "</color>\n";
@@ -66,7 +66,7 @@ public class TestAds : MonoBehaviour
 			}
 			else
 			{
-				charText.text += succsess ? "Облако доступно\nДанных нет\n" : "<color=red>Облако недоступно</color>\nДанных в файле нет\n";
+				charText.text += success ? "Облако доступно\nДанных нет\n" : "<color=red>Облако недоступно</color>\nДанных в файле нет\n";
 			}
 
 			balanceLoaded = true;
