@@ -4,9 +4,9 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
-/// One test a menu job of ../shared/JOBS.md, through the example host as a player drives it.
+/// One test a menu task, through the example host as a player drives it.
 /// </summary>
-public class JobTestsMenu : HostTest
+public class MenuTests : HostTest
 {
     [Fact]
     public void OpenTheMenu()

@@ -5,9 +5,9 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// One test a driving job of ../shared/JOBS.md, through the example host as a player drives it.
+/// One test a driving task, through the example host as a player drives it.
 /// </summary>
-public class JobTestsDriving : HostTest
+public class DrivingTests : HostTest
 {
     static Station TargetStation()
     {
